@@ -104,7 +104,7 @@ public class touchTracker : MonoBehaviour
 	/// <summary>
 	/// Wraps a parameterless Action as an ICallable. Arguments are ignored and null is returned.
 	/// </summary>
-	private sealed class ActionCallable : ICallable
+	internal sealed class ActionCallable : ICallable
 	{
 		private readonly Action action;
 
@@ -176,7 +176,7 @@ public class touchTracker : MonoBehaviour
 	/// array is replaced, so a null object leaves both unchanged. Duplicate registrations are kept
 	/// and each one is called.
 	/// </summary>
-	public static void onTouchStart (GameObject @object, ICallable f){
+	public static void onTouchStart (GameObject @object, Action f){
 		var a = new string[event_names_start.Length + 1];
 		var k = 0;
 		foreach (string element in event_names_start) {
@@ -192,7 +192,7 @@ public class touchTracker : MonoBehaviour
 			b[l] = element2;
 			l++;
 		}
-		b[l] = f;
+		b[l] = new ActionCallable(f);
 		event_functions_start = b;
 	}
 	

@@ -30,6 +30,7 @@ public class coreController : MonoBehaviour
 	public static int handednessMax = 10;
 	public static int[] handednessSet = new int[handednessMax];
 	public static int handedness;
+	public const int LEFT_HANDED = 0;
 	public static int numGamesThisSession;
 	public static int numTotalGames;
 	
@@ -41,6 +42,8 @@ public class coreController : MonoBehaviour
 	
 	//mute 
 	public static int muteState;
+	public const int SOUNDS_ON = 0;
+	public const int SOUNDS_OFF = 1;
 
 	public static float introTimeout = .25f;
 	public static bool fadedIn;

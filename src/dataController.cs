@@ -20,7 +20,7 @@ public class dataController : MonoBehaviour
 	//Variables
 	public static bool checkScoreData;
 	public static bool checkSubmissionData;
-	public static Boo.Lang.ICallable scoreSubmitCB;
+	public static System.Action<bool, string> scoreSubmitCB;
 	
 	void Awake(){
 		checkScoreData = false;
@@ -126,7 +126,7 @@ public class dataController : MonoBehaviour
 		urlBase += "&gd=" + coreController.gameDuration;
 		
 		//store the delegate
-		scoreSubmitCB = (Boo.Lang.ICallable)completionHandler;
+		scoreSubmitCB = (System.Action<bool, string>)completionHandler;
 		scoreSubmitConnection = new WWW(urlBase);
 		checkSubmissionData = true;
 	}
@@ -144,13 +144,13 @@ public class dataController : MonoBehaviour
 			if(error != "null"){
 				
 				print("There was an error reported");
-				scoreSubmitCB.Call(new object[] { false, msg });
+				scoreSubmitCB(false, msg);
 				
 			} else {
 				//it was a success
 				if (msg == "success") {
 					//fire off the delegate
-					scoreSubmitCB.Call(new object[] { true, "success" });
+					scoreSubmitCB(true, "success");
 					
 					//update the current set of highscores
 					fetchHighScores();

@@ -324,9 +324,9 @@ public class guiController : MonoBehaviour {
 		fadeFlag.transform.localPosition = new Vector3(0,0,fadeFlagDepth);
 	}
 	
-	public static void fadeIn(float duration, Boo.Lang.ICallable callback)
+	public static void fadeIn(float duration, System.Action callback)
 	{
-		setFade(0, duration, callback);
+		setFade(0, duration, new touchTracker.ActionCallable(callback));
 	}
 	
 	public static void fadeOut(float duration, Boo.Lang.ICallable callback)
@@ -359,11 +359,11 @@ public class guiController : MonoBehaviour {
 		setFlagOpacity(fadeLastOpacity);
 		
 		// fadeTime eases to exactly 1 only once the full duration has passed, so the flag is held
-		// at its end value on the final frame before the fade stops. fadeCallback is stored but is
-		// never invoked here.
+		// at its end value on the final frame before the fade stops, and fadeCallback is called.
 		if(fadeTime >= 1)
 		{
 			fadeActive = false;
+			fadeCallback.Call(new object[0]);
 		}
 	}
 	

@@ -404,7 +404,7 @@ public class interstitialGuiController : MonoBehaviour{
 	/// Starts a fade in from 0 to 1 lasting animationSpeed seconds. Name and email are reset to
 	/// localized placeholder text. The callbacks replace any earlier ones.
 	/// </summary>
-	public static void showInterstitial (int type,float animationSpeed,Boo.Lang.ICallable _bypassCallback,Boo.Lang.ICallable _successCallback){
+	public static void showInterstitial (int type,float animationSpeed,Action _bypassCallback,Action _successCallback){
 		interstitialType = type;
 		nameInput = localize.getText(1);
 		emailInput = localize.getText(0);
@@ -416,8 +416,8 @@ public class interstitialGuiController : MonoBehaviour{
 		animationStartVal = 0;
 		animationEndVal = 1;
 		animationDuration = animationSpeed;
-		bypassCallback = _bypassCallback;
-		successCallback = _successCallback;
+		bypassCallback = new touchTracker.ActionCallable(_bypassCallback);
+		successCallback = new touchTracker.ActionCallable(_successCallback);
 	}
 
 	/// <summary>
