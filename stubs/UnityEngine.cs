@@ -18,7 +18,6 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public float this[int i] => i == 0 ? x : y;
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-		public override string ToString() => $"({x:0.##}, {y:0.##})";
 	}
 
 	public struct Vector3
@@ -39,7 +38,6 @@ namespace UnityEngine
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
 	}
 
 	public struct Quaternion
@@ -339,8 +337,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public Renderer renderer => gameObject.renderer;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 	}
 
 	public class MonoBehaviour : Component
@@ -546,8 +542,7 @@ namespace UnityEngine
 
 	public static class AudioListener
 	{
-		static float listenerVolume = 1;
-		public static float volume { get => listenerVolume; set { listenerVolume = value; Console.WriteLine("[sound] volume " + value); } }
+		public static float volume { set => Console.WriteLine("[sound] volume " + value); }
 	}
 
 	public enum TextAnchor { MiddleCenter }
