@@ -379,7 +379,7 @@ namespace UnityEngine
 			set => localRotation = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
 		}
 
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
 		public Vector3 lossyScale => parentTransform is null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
 		public Vector3 TransformPoint(Vector3 p)
