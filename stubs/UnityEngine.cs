@@ -449,7 +449,8 @@ namespace UnityEngine
 	}
 
 	// A box of the given size about center, in the object's own space. A flat box (size.z 0) is a
-	// quad: like a mesh, it is hit only from its front, the side its local -z faces.
+	// quad: like a mesh, it is hit only from its front, the side its local -z faces. As in the
+	// engine, a ray that starts inside a box does not hit it.
 	public class Collider : Component
 	{
 		public bool isTrigger;
@@ -471,7 +472,7 @@ namespace UnityEngine
 				far = Math.Min(far, Math.Max(t1, t2));
 			}
 			distance = near;
-			return near <= far;
+			return near > 0 && near <= far;
 		}
 
 		internal (Vector3 min, Vector3 max) bounds()
@@ -497,11 +498,12 @@ namespace UnityEngine
 
 		static List<Collider> colliders() => Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents().OfType<Collider>()).ToList();
 
+		// Queries pass through triggers, as the project's physics settings have them.
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
 		{
 			hit = new RaycastHit { distance = maxDistance };
 			foreach (var c in colliders())
-				if (c.Raycast(ray, out var d) && d <= hit.distance) hit = new RaycastHit { collider = c, distance = d };
+				if (!c.isTrigger && c.Raycast(ray, out var d) && d <= hit.distance) hit = new RaycastHit { collider = c, distance = d };
 			return hit.collider is not null;
 		}
 
