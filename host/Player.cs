@@ -70,13 +70,23 @@ public class Player
 		Frame();
 	}
 
-	// What a renderer would show, as text: visible texts, the buttons a tap reaches, text fields.
+	// What a renderer would show, as text: the bird, the pipes ahead in view with the screen heights
+	// of the bottom and top of their gaps, visible texts, the buttons a tap reaches, text fields.
 	public void Screen()
 	{
 		string at(Vector3 world)
 		{
 			var p = Camera.main.WorldToScreenPoint(world);
 			return $"at {Math.Round(p.x)} {Math.Round(p.y)}";
+		}
+		double height(GameObject g) => Math.Round(Camera.main.WorldToScreenPoint(g.transform.position).y);
+		var bird = characterController.character.position;
+		Console.WriteLine($"bird {at(bird)}");
+		foreach (var pipe in layoutEngine.pipeControllers.OrderBy(p => p.transform.position.z))
+		{
+			var p = Camera.main.WorldToScreenPoint(pipe.transform.position);
+			if (pipe.transform.position.z > bird.z && p.z > 0 && p.x >= 0 && p.x <= UnityEngine.Screen.width && pipe.pipeUpper.renderer.material.color.a > 0)
+				Console.WriteLine($"pipe {pipe.name} {at(pipe.pipeSet.transform.position)} gap {height(pipe.pipeLower)} {height(pipe.pipeUpper)}");
 		}
 		foreach (var g in Engine.scene.ToList().Where(g => g.activeInHierarchy && g.renderer && g.renderer.material.color.a > 0))
 		{
