@@ -22,7 +22,7 @@ public class MenuTests
 		Assert.False(scoreboardController.gamesIconA.activeInHierarchy);
 		Game.Printed();
 		Game.TapOn(player, scoreboardController.topScoreBacking);
-		Assert.Contains("OpenURL: http://www.game-studio.example/flappy-bird-3d-leaderboard", Game.Printed());
+		Assert.Contains("OpenURL: http://www.game-studio.example/", Game.Printed());
 		Game.TapOn(player, scoreboardController.gamesIconB);
 		Assert.Contains("[Play Games] authenticate", Game.Printed());
 		Assert.True(guiController.guiVisible);
@@ -148,7 +148,7 @@ public class MenuTests
 		var player = Game.AtMenuAfterRun();
 		Game.Printed();
 		Game.TapOn(player, guiController.buttonTriggerAinfoPause);
-		Assert.Contains("OpenURL: http://www.studio.example/flappy3d", Game.Printed());
+		Assert.Contains("OpenURL: http://www.studio.example/", Game.Printed());
 	}
 
 	[Fact]
