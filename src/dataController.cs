@@ -117,7 +117,7 @@ public class dataController : MonoBehaviour
 	////////////////////
 	public static void submitHighScore(object pipeNum, object name, object email, object secret, object completionHandler){
 		//build out our URL string!
-		var urlBase = "http://scores.example/f3d?f=submitHighScore";
+		var urlBase = "https://scores.example/f3d?f=submitHighScore";
 		urlBase += "&keySecret=" + secret;
 		urlBase += "&pNum=" + pipeNum;
 		urlBase += "&name=" + WWW.EscapeURL((string)name) + "&";
@@ -136,6 +136,7 @@ public class dataController : MonoBehaviour
 		var json = JSON.Parse(scoreSubmitConnection.text);
 		if(json == null){
 			print("There was a fatal error submitting high score");
+			scoreSubmitCB(false, scoreSubmitConnection.text);
 		} else {
 			//this json has a success value or message value
 			string error = json["error"].Value;
@@ -154,6 +155,8 @@ public class dataController : MonoBehaviour
 					
 					//update the current set of highscores
 					fetchHighScores();
+				} else {
+					scoreSubmitCB(false, msg);
 				}
 
 			}

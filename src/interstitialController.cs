@@ -123,9 +123,9 @@ public class interstitialController : MonoBehaviour {
     	// Input still equal to the default prompt text is treated as unsubmitted.
     	if(interstitialGuiController.nameInput == localize.getText(1)) return;
     	
-    	// A missing field is replaced with an error message in that same field. The email is
-    	// checked before the name.
-    	if(interstitialGuiController.emailInput == "")
+    	// A missing field, or one still holding its error message, is replaced with the error
+    	// message in that same field. The email is checked before the name.
+    	if(interstitialGuiController.emailInput == "" || interstitialGuiController.emailInput == localize.getText(0))
     	{
     		interstitialGuiController.emailInput = localize.getText_0();                             //You MUST enter an Email Address
     		return;

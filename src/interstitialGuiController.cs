@@ -509,10 +509,10 @@ public class interstitialGuiController : MonoBehaviour{
 	}
 
 	/// <summary>
-	/// The callback runs even when closeInterstitial then returns early because an animation is
-	/// still running.
+	/// Ignored while an animation is running, as closeInterstitial is, so the callback runs once.
 	/// </summary>
 	public static void bypassInterstitial (){
+		if (animateGuiActive) return ;
 		bypassCallback.Call(new object[0]);
 		closeInterstitial();
 	}

@@ -36,6 +36,7 @@ public class layoutEngine : MonoBehaviour{
 		pipePrefab = _pipePrefab;
 		pipesParent = _pipesParent;
 		setup = false;
+		pipeControllers = new pipeController[0];
 		lastPipe = 0;
 	}
 
@@ -43,8 +44,8 @@ public class layoutEngine : MonoBehaviour{
 	}
 
 	/// <summary>
-	/// Creates the pipe objects only once, guarded by setup. Calling it again would grow the array
-	/// with more pipes.
+	/// Creates the pipe objects only once, guarded by setup, which Awake clears along with the
+	/// array. Calling it again would grow the array with more pipes.
 	/// </summary>
 	public static void setupPipes (){
 		for(int index = 0; index < numPipesToBuild; ++index)

@@ -386,8 +386,8 @@ public class scoreboardController : global::UnityEngine.MonoBehaviour
     }
 
     /// <summary>
-    /// Index 0 feeds the top-score bar, and entries 1 to numLeaderRows feed the rows. The guard
-    /// checks only for at least 5 entries, while 10 rows read up to index 10.
+    /// Index 0 feeds the top-score bar, and entries 1 to numLeaderRows feed the rows. With at least
+    /// 5 entries, only the rows that have an entry are filled.
     /// </summary>
     public static void  setScoreData()
     {
@@ -395,7 +395,7 @@ public class scoreboardController : global::UnityEngine.MonoBehaviour
             return ;
         highScoreTextTop.text = dataController.highScoreValues[0].ToString();
         highScoreTextBottom.text = dataController.highScoreNames[0];
-        for (int finNum = 0;finNum < numLeaderRows;++finNum)
+        for (int finNum = 0;finNum < numLeaderRows && finNum + 1 < dataController.highScoreValues.Length;++finNum)
         {
             leaderboardNames[finNum].text = dataController.highScoreNames[finNum + 1];
             leaderboardScores[finNum].text = dataController.highScoreValues[finNum + 1].ToString();

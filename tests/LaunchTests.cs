@@ -28,5 +28,11 @@ public class LaunchTests
 		Game.Start(prefs);
 		Assert.Equal(4, coreController.numTotalGames);
 		Assert.Equal(61, dataController.highScoreValues[0]);
+
+		// a cache of fewer than eleven scores fills the rows it has, and the launch goes on
+		File.WriteAllText(prefs, """{"scoreDataSet":"1","scoreData":"{\"data\":[[9,\"A\"],[8,\"B\"],[7,\"C\"],[6,\"D\"],[5,\"E\"],[4,\"F\"]]}"}""");
+		Game.Start(prefs);
+		Assert.Equal("F", scoreboardController.leaderboardNames[4].text);
+		Assert.Contains("[sound] play gameMusic", Game.Printed());
 	}
 }

@@ -46,6 +46,8 @@ public class MenuTests
 		Assert.Equal("Bob", interstitialGuiController.nameInput);
 		Game.TapOn(player, interstitialGuiController.buttonA);
 		Assert.Equal("Email address", interstitialGuiController.emailInput);
+		Game.TapOn(player, interstitialGuiController.buttonA);
+		Assert.DoesNotContain("getApiSecret", Game.Printed());
 		Game.TapOn(player, interstitialGuiController.buttonClose);
 		player.Wait(.5f);
 		Assert.Contains("Leaderboard rejected", Game.Printed());
@@ -81,6 +83,12 @@ public class MenuTests
 		var printed = Game.Printed();
 		Assert.Contains("leaderboard_success", printed);
 		Assert.Contains("THERE WAS AN ERROR\nno name", printed);
+		foreach (var reply in new[] { "{\"error\": nul", "{\"error\":null,\"msg\":\"busy\"}" })
+		{
+			typeof(WWW).GetField("text").SetValue(dataController.scoreSubmitConnection, reply);
+			dataController.processSubmissionData();
+			Assert.Contains("THERE WAS AN ERROR", Game.Printed());
+		}
 	}
 
 	[Fact]
@@ -94,7 +102,7 @@ public class MenuTests
 		interstitialGuiController.acceptInterstitial();
 		interstitialGuiController.bypassInterstitial();
 		Assert.Equal(0, accepted);
-		Assert.Equal(1, bypassed);
+		Assert.Equal(0, bypassed);
 		Assert.Equal(1, interstitialGuiController.animationEndVal);
 		player.Wait(.8f);
 		interstitialGuiController.acceptInterstitial();
