@@ -22,44 +22,44 @@ public class localize : MonoBehaviour
     /// </summary>
     public static void setup()
     {
-        currentLanguage = (int)(0);
-        if ((Application.systemLanguage == SystemLanguage.English))
+        currentLanguage = 0;
+        if (Application.systemLanguage == SystemLanguage.English)
         {
-            currentLanguage = (int)(0);
+            currentLanguage = 0;
         }
-        else if ((Application.systemLanguage == SystemLanguage.French))
+        else if (Application.systemLanguage == SystemLanguage.French)
         {
-            currentLanguage = (int)(1);
+            currentLanguage = 1;
         }
-        else if ((Application.systemLanguage == SystemLanguage.Italian))
+        else if (Application.systemLanguage == SystemLanguage.Italian)
         {
-            currentLanguage = (int)(2);
+            currentLanguage = 2;
         }
-        else if ((Application.systemLanguage == SystemLanguage.German))
+        else if (Application.systemLanguage == SystemLanguage.German)
         {
-            currentLanguage = (int)(3);
+            currentLanguage = 3;
         }
-        else if ((Application.systemLanguage == SystemLanguage.Spanish))
+        else if (Application.systemLanguage == SystemLanguage.Spanish)
         {
-            currentLanguage = (int)(4);
+            currentLanguage = 4;
         }
-        else if ((Application.systemLanguage == SystemLanguage.Chinese))
+        else if (Application.systemLanguage == SystemLanguage.Chinese)
         {
-            currentLanguage = (int)(5);
+            currentLanguage = 5;
         }
-        else if ((Application.systemLanguage == SystemLanguage.Japanese))
+        else if (Application.systemLanguage == SystemLanguage.Japanese)
         {
-            currentLanguage = (int)(6);
+            currentLanguage = 6;
         }
-        else if ((Application.systemLanguage == SystemLanguage.Korean))
+        else if (Application.systemLanguage == SystemLanguage.Korean)
         {
-            currentLanguage = (int)(7);
+            currentLanguage = 7;
         }
         // When isTesting is set, testLanguage overrides the device language, so testLanguage must
         // stay within 0-7.
-        if ((isTesting))
+        if (isTesting)
         {
-            currentLanguage = (int)(testLanguage);
+            currentLanguage = testLanguage;
         }
         // Only IDs 0 and 1 are registered; getText with any other ID goes past the array and
         // throws.
@@ -72,7 +72,7 @@ public class localize : MonoBehaviour
     /// </summary>
     public static string getText(int textID)
     {
-        return ((string)(localizedText[textID]()));
+        return localizedText[textID]();
     }
 
     public static string getText_0()
@@ -88,7 +88,7 @@ public class localize : MonoBehaviour
         // Array order must match the language indices set in setup: 0 English through 7 Korean.
         // Every getter relies on this same order.
         string[] textLocs = new string[]  { text0,text1,text2,text3,text4,text5,text6,text7 };
-        return ((string)(textLocs[currentLanguage]));
+        return textLocs[currentLanguage];
     }
 
     public static string getText_1()
@@ -102,7 +102,7 @@ public class localize : MonoBehaviour
         string text6 = "あなたのお名前";
         string text7 = "당신의 이름";
         string[] textLocs = new string[]  { text0,text1,text2,text3,text4,text5,text6,text7 };
-        return ((string)(textLocs[currentLanguage]));
+        return textLocs[currentLanguage];
     }
 
     public static string getAdButtonText_1()
@@ -116,7 +116,7 @@ public class localize : MonoBehaviour
         string text6 = "ブルーバードのロックを解除！";
         string text7 = "블루 버드의 잠금을 해제!";
         string[] textLocs = new string[]  { text0,text1,text2,text3,text4,text5,text6,text7 };
-        return ((string)(textLocs[currentLanguage]));
+        return textLocs[currentLanguage];
     }
 
     public static string getAdButtonText_2()
@@ -130,7 +130,7 @@ public class localize : MonoBehaviour
         string text6 = "広告を削除し、アップデートしてください！";
         string text7 = "광고를 제거하고 업그레이드!";
         string[] textLocs = new string[]  { text0,text1,text2,text3,text4,text5,text6,text7 };
-        return ((string)(textLocs[currentLanguage]));
+        return textLocs[currentLanguage];
     }
 
     public static string getAdCopy()
@@ -144,7 +144,7 @@ public class localize : MonoBehaviour
         string text6 = "プレミアムアップグレード";
         string text7 = "프리미엄 업그레이드";
         string[] textLocs = new string[]  { text0,text1,text2,text3,text4,text5,text6,text7 };
-        return ((string)(textLocs[currentLanguage]));
+        return textLocs[currentLanguage];
     }
 
     public static string getLeaderboardTitle()
@@ -158,7 +158,7 @@ public class localize : MonoBehaviour
         string text6 = "高得点";
         string text7 = "높은 점수";
         string[] textLocs = new string[]  { text0,text1,text2,text3,text4,text5,text6,text7 };
-        return ((string)(textLocs[currentLanguage]));
+        return textLocs[currentLanguage];
     }
 
     public static string getLeaderboardButtonText()
@@ -172,7 +172,7 @@ public class localize : MonoBehaviour
         string text6 = "あなたのスコアを送信！";
         string text7 = "당신의 점수를 제출!";
         string[] textLocs = new string[]  { text0,text1,text2,text3,text4,text5,text6,text7 };
-        return ((string)(textLocs[currentLanguage]));
+        return textLocs[currentLanguage];
     }
 
     public static string getWorldRecord()
@@ -186,7 +186,7 @@ public class localize : MonoBehaviour
         string text6 = "世界記録";
         string text7 = "세계 기록";
         string[] textLocs = new string[]  { text0,text1,text2,text3,text4,text5,text6,text7 };
-        return ((string)(textLocs[currentLanguage]));
+        return textLocs[currentLanguage];
     }
 
     /// <summary>
@@ -206,11 +206,11 @@ public class localize : MonoBehaviour
         string text7 = "$0.99";
         string[] textLocs = new string[]  { text0,text1,text2,text3,text4,text5,text6,text7 };
         // The table is built before this check, so the check decides only which value is returned.
-        if ((IAPController.serverPriceSet))
+        if (IAPController.serverPriceSet)
         {
-            print(("Using server price: " + IAPController.serverPrice));
-            return ((string)(IAPController.serverPrice));
+            print("Using server price: " + IAPController.serverPrice);
+            return IAPController.serverPrice;
         }
-        return ((string)(textLocs[currentLanguage]));
+        return textLocs[currentLanguage];
     }
 }

@@ -66,15 +66,15 @@ public class pipeController : MonoBehaviour
     {
         // The slide-apart pauses while the character is inactive, but its timing still uses level
         // time, so it resumes at a later point.
-        if ((animatingOut && characterController.characterActive))
+        if (animatingOut && characterController.characterActive)
         {
             manageAnimateOut();
         }
-        if ((fadeInActive))
+        if (fadeInActive)
         {
             manageFadeIn();
         }
-        if ((isAdjusting))
+        if (isAdjusting)
         {
             manageAdjustment();
         }
@@ -85,34 +85,34 @@ public class pipeController : MonoBehaviour
     /// </summary>
     public virtual void adjustPipeSize(Vector3 newPipeMath)
     {
-        if ((isAdjusting))
+        if (isAdjusting)
         {
             return;
         }
-        isAdjusting = (bool)(true);
-        adjustStartTime = (float)((Time.timeSinceLevelLoad));
-        pipeMathAdjusted = ((Vector3)(newPipeMath));
+        isAdjusting = true;
+        adjustStartTime = Time.timeSinceLevelLoad;
+        pipeMathAdjusted = newPipeMath;
     }
 
     public virtual void manageAdjustment()
     {
         // t runs from 0 to 1 over adjustmentDuration. Example: 0.25 s into 0.5 s gives
         // SmoothStep(0.5) = 0.5.
-        float smoothTime = (float)((Mathf.SmoothStep(((float)(0)), ((float)(1)), ((float)((Time.timeSinceLevelLoad - adjustStartTime)) / adjustmentDuration))));
+        float smoothTime = Mathf.SmoothStep(0, 1, (Time.timeSinceLevelLoad - adjustStartTime) / adjustmentDuration);
         // pipeMath.z is the opening width; each half sits half of it from centre. Example: an
         // opening of 6 puts the pipes at +3 and -3.
-        pipePositionUpper = (float)(((Mathf.Lerp(pipeMath.z, pipeMathAdjusted.z, smoothTime) * 0.5f)));
-        pipePositionLower = (float)((-(Mathf.Lerp(pipeMath.z, pipeMathAdjusted.z, smoothTime)) * 0.5f));
-        pipeUpper.transform.localPosition = ((Vector3)(new Vector3(((float)(0)), pipePositionUpper, ((float)(0)))));
-        pipeLower.transform.localPosition = ((Vector3)(new Vector3(((float)(0)), pipePositionLower, ((float)(0)))));
-        pipeSet.transform.localPosition = ((Vector3)(new Vector3(((float)(0)), (float)((Mathf.Lerp(pipeMath.y, pipeMathAdjusted.y, smoothTime))), ((float)(0)))));
+        pipePositionUpper = Mathf.Lerp(pipeMath.z, pipeMathAdjusted.z, smoothTime) * 0.5f;
+        pipePositionLower = -Mathf.Lerp(pipeMath.z, pipeMathAdjusted.z, smoothTime) * 0.5f;
+        pipeUpper.transform.localPosition = new Vector3(0, pipePositionUpper, 0);
+        pipeLower.transform.localPosition = new Vector3(0, pipePositionLower, 0);
+        pipeSet.transform.localPosition = new Vector3(0, Mathf.Lerp(pipeMath.y, pipeMathAdjusted.y, smoothTime), 0);
         // The target is copied into pipeMath only at the end, so it stays the lerp start for the
         // whole resize.
-        if ((smoothTime >= 1))
+        if (smoothTime >= 1)
         {
-            pipeMath.y = (float)(pipeMathAdjusted.y);
-            pipeMath.z = (float)(pipeMathAdjusted.z);
-            isAdjusting = (bool)(false);
+            pipeMath.y = pipeMathAdjusted.y;
+            pipeMath.z = pipeMathAdjusted.z;
+            isAdjusting = false;
         }
     }
 
@@ -122,34 +122,34 @@ public class pipeController : MonoBehaviour
     /// </summary>
     public virtual void placePipe(float posZ, float posY, float openingDistance, bool fadeIn, string name)
     {
-        animatingOut = (bool)(false);
-        wasIgnored = (bool)(false);
-        transform.position = ((Vector3)(new Vector3(((float)(0)), ((float)(0)), posZ)));
-        pipeSet.transform.localPosition = ((Vector3)(new Vector3(((float)(0)), posY, ((float)(0)))));
-        pipeBridget.transform.localPosition = ((Vector3)(new Vector3(((float)(0)), ((float)(-(coreController.groundOffset))), ((float)(0)))));
-        pipePositionUpper = (float)((((float)(openingDistance) * 0.5f)));
-        pipePositionLower = (float)((-((float)(openingDistance)) * 0.5f));
-        pipeUpper.transform.localPosition = ((Vector3)(new Vector3(((float)(0)), pipePositionUpper, ((float)(0)))));
-        pipeLower.transform.localPosition = ((Vector3)(new Vector3(((float)(0)), pipePositionLower, ((float)(0)))));
-        pipeMath = ((Vector3)(new Vector3(posZ, posY, openingDistance)));
+        animatingOut = false;
+        wasIgnored = false;
+        transform.position = new Vector3(0, 0, posZ);
+        pipeSet.transform.localPosition = new Vector3(0, posY, 0);
+        pipeBridget.transform.localPosition = new Vector3(0, -coreController.groundOffset, 0);
+        pipePositionUpper = openingDistance * 0.5f;
+        pipePositionLower = -openingDistance * 0.5f;
+        pipeUpper.transform.localPosition = new Vector3(0, pipePositionUpper, 0);
+        pipeLower.transform.localPosition = new Vector3(0, pipePositionLower, 0);
+        pipeMath = new Vector3(posZ, posY, openingDistance);
         // Fading pipes use the sorting shader at opacity 0. Otherwise the solid shader is set, and
         // setOpacity does nothing under it.
-        if ((fadeIn))
+        if (fadeIn)
         {
-            setShader((bool)(false));
-            setOpacity(((float)(0)));
-            fadeInStartTime = (float)((Time.timeSinceLevelLoad));
-            fadeInActive = (bool)(true);
+            setShader(false);
+            setOpacity(0);
+            fadeInStartTime = Time.timeSinceLevelLoad;
+            fadeInActive = true;
         }
         else
         {
-            setShader((bool)(true));
+            setShader(true);
         }
     }
 
     public virtual Vector3 getPipeMath()
     {
-        return ((Vector3)((Vector3)(pipeMath)));
+        return pipeMath;
     }
 
     /// <summary>
@@ -158,11 +158,11 @@ public class pipeController : MonoBehaviour
     /// </summary>
     public virtual void wasTriggered()
     {
-        if ((!(coreController.gameplayActive)))
+        if (!coreController.gameplayActive)
         {
             return;
         }
-        if ((!(wasIgnored)))
+        if (!wasIgnored)
         {
             animateOut();
         }
@@ -171,21 +171,21 @@ public class pipeController : MonoBehaviour
 
     public virtual void animateOut()
     {
-        animatingOut = (bool)(true);
-        animateOutStartTime = (float)((Time.timeSinceLevelLoad));
+        animatingOut = true;
+        animateOutStartTime = Time.timeSinceLevelLoad;
     }
 
     public virtual void manageAnimateOut()
     {
-        float smoothTime = (float)((Mathf.SmoothStep(((float)(0)), ((float)(1)), ((float)((Time.timeSinceLevelLoad - animateOutStartTime)) / animateOutDuration))));
+        float smoothTime = Mathf.SmoothStep(0, 1, (Time.timeSinceLevelLoad - animateOutStartTime) / animateOutDuration);
         // SmoothStep clamps t, so the pipes stop 15 units beyond where they started.
-        float moveUpper = (float)((Mathf.SmoothStep(pipePositionUpper, pipePositionUpper + pipeMovementDistance, ((float)((Time.timeSinceLevelLoad - animateOutStartTime)) / animateOutDuration))));
-        float moveLower = (float)((Mathf.SmoothStep(pipePositionLower, pipePositionLower - pipeMovementDistance, ((float)((Time.timeSinceLevelLoad - animateOutStartTime)) / animateOutDuration))));
-        pipeUpper.transform.localPosition = ((Vector3)(new Vector3(((float)(0)), moveUpper, ((float)(0)))));
-        pipeLower.transform.localPosition = ((Vector3)(new Vector3(((float)(0)), moveLower, ((float)(0)))));
-        if ((smoothTime >= 1))
+        float moveUpper = Mathf.SmoothStep(pipePositionUpper, pipePositionUpper + pipeMovementDistance, (Time.timeSinceLevelLoad - animateOutStartTime) / animateOutDuration);
+        float moveLower = Mathf.SmoothStep(pipePositionLower, pipePositionLower - pipeMovementDistance, (Time.timeSinceLevelLoad - animateOutStartTime) / animateOutDuration);
+        pipeUpper.transform.localPosition = new Vector3(0, moveUpper, 0);
+        pipeLower.transform.localPosition = new Vector3(0, moveLower, 0);
+        if (smoothTime >= 1)
         {
-            animatingOut = (bool)(false);
+            animatingOut = false;
         }
     }
 
@@ -195,18 +195,15 @@ public class pipeController : MonoBehaviour
     /// </summary>
     public virtual void setOpacity(float opac)
     {
-        if ((shaderIsSolid))
+        if (shaderIsSolid)
         {
             return;
         }
-        int i = 0;
-        GameObject[] fadeObjects_ = fadeObjects;
-        int l = ((int)(((System.Array)(fadeObjects_)).Length));
-        for (; (i < l); (i)++)
+        for (int i = 0; i < fadeObjects.Length; i++)
         {
-            Color color_ = ((Color)(fadeObjects_[((int)(i))].renderer.material.color));
-            color_.a = ((float)(opac));
-            fadeObjects_[((int)(i))].renderer.material.color = ((Color)(color_));
+            Color color = fadeObjects[i].renderer.material.color;
+            color.a = opac;
+            fadeObjects[i].renderer.material.color = color;
         }
     }
 
@@ -214,38 +211,38 @@ public class pipeController : MonoBehaviour
     {
         // Opacity rises linearly from 0 to 1 over fadeInDuration. Example: 1 s into 2 s gives 1 -
         // 0.5 = 0.5.
-        float currentOpacity = (float)((((float)(100) - ((float)(100) * (float)(((float)(fadeInStartTime + fadeInDuration - Time.timeSinceLevelLoad) / fadeInDuration))))*0.01f));
+        float currentOpacity = (100 - 100 * ((fadeInStartTime + fadeInDuration - Time.timeSinceLevelLoad) / fadeInDuration)) * 0.01f;
         setOpacity(currentOpacity);
         // At full opacity the solid shader goes back on. setOpacity(1) has to run before
         // setShader, because it does nothing under the solid shader.
-        if ((currentOpacity >= 1))
+        if (currentOpacity >= 1)
         {
-            fadeInActive = (bool)(false);
-            setOpacity(((float)(1)));
-            setShader((bool)(true));
+            fadeInActive = false;
+            setOpacity(1);
+            setShader(true);
         }
     }
 
     public virtual void setShader(bool useSolidShader)
     {
-        shaderIsSolid = (bool)(useSolidShader);
+        shaderIsSolid = useSolidShader;
         Shader newShader = null;
-        if ((useSolidShader))
+        if (useSolidShader)
         {
-            newShader = ((Shader)(transparentShaderSolid));
+            newShader = transparentShaderSolid;
         }
         else
         {
-            newShader = ((Shader)(transparentShaderSort));
+            newShader = transparentShaderSort;
         }
-        pipeUpper.renderer.material.shader = ((Shader)(newShader));
-        pipeLower.renderer.material.shader = ((Shader)(newShader));
-        bridgeDeck.renderer.material.shader = ((Shader)(newShader));
-        pipeBase.renderer.material.shader = ((Shader)(newShader));
-        railingLeft.renderer.material.shader = ((Shader)(newShader));
-        railingRight.renderer.material.shader = ((Shader)(newShader));
-        pipePlatform.renderer.material.shader = ((Shader)(newShader));
-        groundPlane.renderer.material.shader = ((Shader)(newShader));
+        pipeUpper.renderer.material.shader = newShader;
+        pipeLower.renderer.material.shader = newShader;
+        bridgeDeck.renderer.material.shader = newShader;
+        pipeBase.renderer.material.shader = newShader;
+        railingLeft.renderer.material.shader = newShader;
+        railingRight.renderer.material.shader = newShader;
+        pipePlatform.renderer.material.shader = newShader;
+        groundPlane.renderer.material.shader = newShader;
     }
 
     /// <summary>
@@ -254,7 +251,7 @@ public class pipeController : MonoBehaviour
     /// </summary>
     public virtual void inTriggered()
     {
-        if ((!(wasIgnored)))
+        if (!wasIgnored)
         {
             coreController.pipePassed();
         }
@@ -266,11 +263,11 @@ public class pipeController : MonoBehaviour
     /// </summary>
     public virtual void ignore()
     {
-        if ((wasIgnored))
+        if (wasIgnored)
         {
             return;
         }
         animateOut();
-        wasIgnored = (bool)(true);
+        wasIgnored = true;
     }
 }

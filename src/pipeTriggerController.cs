@@ -9,7 +9,7 @@ public class pipeTriggerController : MonoBehaviour
 
     public virtual void Awake()
     {
-        parentController = ((pipeController)(parentObject.GetComponent<pipeController>()));
+        parentController = parentObject.GetComponent<pipeController>();
     }
 
     public virtual void Update()
@@ -22,7 +22,7 @@ public class pipeTriggerController : MonoBehaviour
     /// </summary>
     public virtual void OnTriggerEnter(Collider trigger)
     {
-        if ((trigger.name.Contains("characterGeometry")))
+        if (trigger.name.Contains("characterGeometry"))
         {
             parentController.inTriggered();
         }

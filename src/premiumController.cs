@@ -62,30 +62,30 @@ public class premiumController : MonoBehaviour
 
     public virtual void Awake()
     {
-        birdTextureNormal = ((Texture2D)(_birdTextureNormal));
-        birdTexturePremium = ((Texture2D)(_birdTexturePremium));
-        wingsTextureNormal = ((Texture2D)(_wingsTextureNormal));
-        wingsTexturePremium = ((Texture2D)(_wingsTexturePremium));
-        birdBodyGeom = ((GameObject)(_birdBodyGeom));
-        birdWingsGeomA = ((GameObject)(_birdWingsGeomA));
-        birdWingsGeomB = ((GameObject)(_birdWingsGeomB));
-        itemButton = ((GameObject)(_itemButton));
-        itemButtonTextureA = ((Texture)(_itemButtonTextureA));
-        itemButtonTextureB = ((Texture)(_itemButtonTextureB));
+        birdTextureNormal = _birdTextureNormal;
+        birdTexturePremium = _birdTexturePremium;
+        wingsTextureNormal = _wingsTextureNormal;
+        wingsTexturePremium = _wingsTexturePremium;
+        birdBodyGeom = _birdBodyGeom;
+        birdWingsGeomA = _birdWingsGeomA;
+        birdWingsGeomB = _birdWingsGeomB;
+        itemButton = _itemButton;
+        itemButtonTextureA = _itemButtonTextureA;
+        itemButtonTextureB = _itemButtonTextureB;
         // A missing key reads as 0, so a purchase counts only when the saved value is 1.
-        isPremium = ((int)(PlayerPrefs.GetInt("isPremium")));
+        isPremium = PlayerPrefs.GetInt("isPremium");
     }
 
     public static void setTextures()
     {
         // The item button shows texture B for premium users and A for everyone else.
-        if ((isPremium == 1))
+        if (isPremium == 1)
         {
-            itemButton.renderer.material.mainTexture = ((Texture)(itemButtonTextureB));
+            itemButton.renderer.material.mainTexture = itemButtonTextureB;
         }
         else
         {
-            itemButton.renderer.material.mainTexture = ((Texture)(itemButtonTextureA));
+            itemButton.renderer.material.mainTexture = itemButtonTextureA;
         }
         setBirdColor();
     }
@@ -96,15 +96,15 @@ public class premiumController : MonoBehaviour
     /// </summary>
     public static void wasSuccessfullyPurchased()
     {
-        isPremium = (int)(1);
-        PlayerPrefs.SetInt("isPremium", ((int)(1)));
-        storeController.saveBirdColor((int)(1));
+        isPremium = 1;
+        PlayerPrefs.SetInt("isPremium", 1);
+        storeController.saveBirdColor(1);
         setTextures();
     }
 
     public static void forceAndroidPremium()
     {
-        print(("Forcing android into premium mode"));
+        print("Forcing android into premium mode");
         wasSuccessfullyPurchased();
     }
 
@@ -113,18 +113,18 @@ public class premiumController : MonoBehaviour
     /// </summary>
     public static void setBirdColor()
     {
-        int activeColor = (int)(storeController.birdColor);
-        if ((activeColor == 0))
+        int activeColor = storeController.birdColor;
+        if (activeColor == 0)
         {
-            birdBodyGeom.renderer.material.mainTexture = ((Texture)(birdTextureNormal));
-            birdWingsGeomA.renderer.material.mainTexture = ((Texture)(wingsTextureNormal));
-            birdWingsGeomB.renderer.material.mainTexture = ((Texture)(wingsTextureNormal));
+            birdBodyGeom.renderer.material.mainTexture = birdTextureNormal;
+            birdWingsGeomA.renderer.material.mainTexture = wingsTextureNormal;
+            birdWingsGeomB.renderer.material.mainTexture = wingsTextureNormal;
         }
         else
         {
-            birdBodyGeom.renderer.material.mainTexture = ((Texture)(birdTexturePremium));
-            birdWingsGeomA.renderer.material.mainTexture = ((Texture)(wingsTexturePremium));
-            birdWingsGeomB.renderer.material.mainTexture = ((Texture)(wingsTexturePremium));
+            birdBodyGeom.renderer.material.mainTexture = birdTexturePremium;
+            birdWingsGeomA.renderer.material.mainTexture = wingsTexturePremium;
+            birdWingsGeomB.renderer.material.mainTexture = wingsTexturePremium;
         }
     }
 }
