@@ -212,35 +212,35 @@ public class scoreboardController : global::UnityEngine.MonoBehaviour
         leaderboardSeps = new global::UnityEngine.GameObject[numLeaderRows - 1];
         for (int i = 0;i < numLeaderRows;i++)
         {
-            global::UnityEngine.TextMesh score_tmp_n = (global::UnityEngine.TextMesh) global::UnityEngine.MonoBehaviour.Instantiate(leaderboardNamePrefab, new global::UnityEngine.Vector3(0, 0, 0), global::UnityEngine.Quaternion.identity);
-            global::UnityEngine.TextMesh score_tmp_s = (global::UnityEngine.TextMesh) global::UnityEngine.MonoBehaviour.Instantiate(leaderboardScorePrefab, new global::UnityEngine.Vector3(0, 0, 0), global::UnityEngine.Quaternion.identity);
-            leaderboardNames[i] = score_tmp_n;
-            leaderboardScores[i] = score_tmp_s;
+            global::UnityEngine.TextMesh nameText = (global::UnityEngine.TextMesh) global::UnityEngine.MonoBehaviour.Instantiate(leaderboardNamePrefab, new global::UnityEngine.Vector3(0, 0, 0), global::UnityEngine.Quaternion.identity);
+            global::UnityEngine.TextMesh scoreText = (global::UnityEngine.TextMesh) global::UnityEngine.MonoBehaviour.Instantiate(leaderboardScorePrefab, new global::UnityEngine.Vector3(0, 0, 0), global::UnityEngine.Quaternion.identity);
+            leaderboardNames[i] = nameText;
+            leaderboardScores[i] = scoreText;
             // Row 0 is centred half a row below the top edge of the leaderboard. For example,
             // height 60 gives 6-unit rows, with row 0 at centre + 27 and row 9 at centre - 27.
             float yPos = leaderboardCenterPoint - i * scoreHeight + leaderboardHeight * 0.5f - scoreHeight * 0.5f;
-            score_tmp_n.text = "--";
-            score_tmp_s.text = "--";
-            score_tmp_n.transform.parent = leaderboardParent;
-            score_tmp_s.transform.parent = leaderboardParent;
-            score_tmp_n.transform.localPosition = new global::UnityEngine.Vector3(-totalWidth * 0.5f + guiPadding, yPos, 0);
-            score_tmp_s.transform.localPosition = new global::UnityEngine.Vector3(totalWidth * 0.5f - guiPadding, yPos, 0);
-            score_tmp_n.transform.localScale = new global::UnityEngine.Vector3(txtScale, txtScale, txtScale);
-            score_tmp_s.transform.localScale = new global::UnityEngine.Vector3(txtScale, txtScale, txtScale);
-            score_tmp_n.renderer.material.shader = textSortShader;
-            score_tmp_s.renderer.material.shader = textSortShader;
+            nameText.text = "--";
+            scoreText.text = "--";
+            nameText.transform.parent = leaderboardParent;
+            scoreText.transform.parent = leaderboardParent;
+            nameText.transform.localPosition = new global::UnityEngine.Vector3(-totalWidth * 0.5f + guiPadding, yPos, 0);
+            scoreText.transform.localPosition = new global::UnityEngine.Vector3(totalWidth * 0.5f - guiPadding, yPos, 0);
+            nameText.transform.localScale = new global::UnityEngine.Vector3(txtScale, txtScale, txtScale);
+            scoreText.transform.localScale = new global::UnityEngine.Vector3(txtScale, txtScale, txtScale);
+            nameText.renderer.material.shader = textSortShader;
+            scoreText.renderer.material.shader = textSortShader;
             // Separators go only between rows, so the last row gets none. leaderboardSeps then has
             // no null slots for the fade loops.
             if (i != numLeaderRows - 1)
             {
-                global::UnityEngine.GameObject sep_tmp = (global::UnityEngine.GameObject) global::UnityEngine.MonoBehaviour.Instantiate(leaderboardSepPrefab, new global::UnityEngine.Vector3(0, 0, 0), global::UnityEngine.Quaternion.identity);
-                sep_tmp.transform.parent = leaderboardParent;
+                global::UnityEngine.GameObject separator = (global::UnityEngine.GameObject) global::UnityEngine.MonoBehaviour.Instantiate(leaderboardSepPrefab, new global::UnityEngine.Vector3(0, 0, 0), global::UnityEngine.Quaternion.identity);
+                separator.transform.parent = leaderboardParent;
                 // The separator sits on the lower edge of its row.
-                sep_tmp.transform.localPosition = new global::UnityEngine.Vector3(0, yPos - scoreHeight * 0.5f, 0);
-                sep_tmp.transform.localScale = new global::UnityEngine.Vector3(totalWidth - guiPadding * 2, totalWidth * 0.005f, 1);
-                sep_tmp.renderer.material.shader = transparentDepthShader;
-                sep_tmp.renderer.material.color = leaderboardSepColor;
-                leaderboardSeps[i] = sep_tmp;
+                separator.transform.localPosition = new global::UnityEngine.Vector3(0, yPos - scoreHeight * 0.5f, 0);
+                separator.transform.localScale = new global::UnityEngine.Vector3(totalWidth - guiPadding * 2, totalWidth * 0.005f, 1);
+                separator.renderer.material.shader = transparentDepthShader;
+                separator.renderer.material.color = leaderboardSepColor;
+                leaderboardSeps[i] = separator;
             }
         }
         // After this the prefab statics point at destroyed objects, so a second setupLeaderboard
@@ -391,14 +391,14 @@ public class scoreboardController : global::UnityEngine.MonoBehaviour
     /// </summary>
     public static void  setScoreData()
     {
-        if (global::UnityScript.Lang.Extensions.get_length(dataController.highScoreValues) < 5)
+        if (dataController.highScoreValues.Length < 5)
             return ;
         highScoreTextTop.text = dataController.highScoreValues[0].ToString();
         highScoreTextBottom.text = dataController.highScoreNames[0];
-        for (int finNum = 0;finNum < numLeaderRows && finNum + 1 < dataController.highScoreValues.Length;++finNum)
+        for (int row = 0;row < numLeaderRows && row + 1 < dataController.highScoreValues.Length;++row)
         {
-            leaderboardNames[finNum].text = dataController.highScoreNames[finNum + 1];
-            leaderboardScores[finNum].text = dataController.highScoreValues[finNum + 1].ToString();
+            leaderboardNames[row].text = dataController.highScoreNames[row + 1];
+            leaderboardScores[row].text = dataController.highScoreValues[row + 1].ToString();
         }
     }
 

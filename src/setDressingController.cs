@@ -40,7 +40,7 @@ public class setDressingController : global::UnityEngine.MonoBehaviour
     {
         if (coreController.gameplayActive)
         {
-            float lastSetDressingPos = numPartsPlaced * terrainLength - terrainLength * (global::UnityScript.Lang.Extensions.get_length(setDressingParts) - 1);
+            float lastSetDressingPos = numPartsPlaced * terrainLength - terrainLength * (setDressingParts.Length - 1);
             if (characterController.characterPos.z >= lastSetDressingPos)
                 replaceOldestPart();
         }
@@ -54,15 +54,15 @@ public class setDressingController : global::UnityEngine.MonoBehaviour
     {
         for (int i = 0;i < numToBuild;i++)
         {
-            global::UnityEngine.GameObject tmpSetDressing = (global::UnityEngine.GameObject) global::UnityEngine.MonoBehaviour.Instantiate(setDressingPrefab, new global::UnityEngine.Vector3(0, 0, 0), global::UnityEngine.Quaternion.identity);
-            global::System.Array.Resize(ref setDressingParts, global::UnityScript.Lang.Extensions.get_length(setDressingParts) + 1);
-            setDressingParts[global::UnityScript.Lang.Extensions.get_length(setDressingParts) - 1] = tmpSetDressing;
-            tmpSetDressing.transform.parent = setDressingParent.transform;
-            global::UnityEngine.Quaternion localRot = tmpSetDressing.transform.localRotation;
+            global::UnityEngine.GameObject part = (global::UnityEngine.GameObject) global::UnityEngine.MonoBehaviour.Instantiate(setDressingPrefab, new global::UnityEngine.Vector3(0, 0, 0), global::UnityEngine.Quaternion.identity);
+            global::System.Array.Resize(ref setDressingParts, setDressingParts.Length + 1);
+            setDressingParts[setDressingParts.Length - 1] = part;
+            part.transform.parent = setDressingParent.transform;
+            global::UnityEngine.Quaternion localRot = part.transform.localRotation;
             global::UnityEngine.Vector3 localEuler = localRot.eulerAngles;
             localEuler.y = rotationY;
             localRot.eulerAngles = localEuler;
-            tmpSetDressing.transform.localRotation = localRot;
+            part.transform.localRotation = localRot;
         }
         global::UnityEngine.MonoBehaviour.Destroy(setDressingPrefab);
         resetAllParts();
@@ -82,7 +82,7 @@ public class setDressingController : global::UnityEngine.MonoBehaviour
             sdOffset++;
         }
         currentPart = 0;
-        numPartsPlaced = global::UnityScript.Lang.Extensions.get_length(setDressingParts);
+        numPartsPlaced = setDressingParts.Length;
     }
 
     /// <summary>
@@ -91,12 +91,12 @@ public class setDressingController : global::UnityEngine.MonoBehaviour
     /// </summary>
     public static void  replaceOldestPart()
     {
-        global::UnityEngine.GameObject tmpSetDressingPart = setDressingParts[currentPart];
+        global::UnityEngine.GameObject oldestPart = setDressingParts[currentPart];
         float sdPos = numPartsPlaced * terrainLength;
-        tmpSetDressingPart.transform.localPosition = new global::UnityEngine.Vector3(0, -coreController.groundOffset, sdPos);
+        oldestPart.transform.localPosition = new global::UnityEngine.Vector3(0, -coreController.groundOffset, sdPos);
         currentPart++;
         numPartsPlaced++;
-        if (currentPart == global::UnityScript.Lang.Extensions.get_length(setDressingParts))
+        if (currentPart == setDressingParts.Length)
             currentPart = 0;
     }
 }

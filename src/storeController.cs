@@ -169,13 +169,13 @@ public class storeController : global::UnityEngine.MonoBehaviour
         }
         else
         {
-            float selectedFade = global::UnityEngine.Mathf.Lerp(0, itemOffColor, state);
+            float deSelectedFade = global::UnityEngine.Mathf.Lerp(0, itemOffColor, state);
             global::UnityEngine.Color frameAColor = itemAFrame.renderer.material.color;
-            frameAColor.a = selectedFade;
+            frameAColor.a = deSelectedFade;
             itemAFrame.renderer.material.color = frameAColor;
-            float deSelectedFade = global::UnityEngine.Mathf.Lerp(0, 1, state);
+            float selectedFade = global::UnityEngine.Mathf.Lerp(0, 1, state);
             global::UnityEngine.Color frameBColor = itemBFrame.renderer.material.color;
-            frameBColor.a = deSelectedFade;
+            frameBColor.a = selectedFade;
             itemBFrame.renderer.material.color = frameBColor;
         }
     }
@@ -225,21 +225,17 @@ public class storeController : global::UnityEngine.MonoBehaviour
         global::UnityEngine.Color storeColor = storeBacking.renderer.material.color;
         storeColor.a = storeAlpha;
         storeBacking.renderer.material.color = storeColor;
-        float closeAlpha = state;
         global::UnityEngine.Color closeColor = closeButton.renderer.material.color;
-        closeColor.a = closeAlpha;
+        closeColor.a = state;
         closeButton.renderer.material.color = closeColor;
-        float closeBAlpha = state;
         global::UnityEngine.Color closeBackingColor = closeButtonBacking.renderer.material.color;
-        closeBackingColor.a = closeBAlpha;
+        closeBackingColor.a = state;
         closeButtonBacking.renderer.material.color = closeBackingColor;
-        float itemsAlpha = state;
         global::UnityEngine.Color itemAColor = itemA.renderer.material.color;
-        itemAColor.a = itemsAlpha;
+        itemAColor.a = state;
         itemA.renderer.material.color = itemAColor;
-        float itemsBAlpha = state;
         global::UnityEngine.Color itemBColor = itemB.renderer.material.color;
-        itemBColor.a = itemsBAlpha;
+        itemBColor.a = state;
         itemB.renderer.material.color = itemBColor;
         updateSelectionTmp(state);
         scoreboardController.setGuiFadeTime(1 - state);

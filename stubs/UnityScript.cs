@@ -29,11 +29,6 @@ namespace UnityScript.Lang
 	{
 		public static int parseInt(string value) => int.Parse(value);
 	}
-
-	public static class Extensions
-	{
-		public static int get_length(System.Array array) => array.Length;
-	}
 }
 
 namespace Boo.Lang
