@@ -271,8 +271,8 @@ public class coreController : MonoBehaviour
 			}
 			
 			if (numLeft > numRight) {
-				if (handedness != 0) {
-					setHandedness(0);
+				if (handedness != LEFT_HANDED) {
+					setHandedness(LEFT_HANDED);
 				}
 			} else {
 				if (handedness != 1) {
@@ -580,7 +580,7 @@ public class coreController : MonoBehaviour
 	///MUTE /  
 	/////////
 	public static void manageMute(int mute, bool storePref){
-		if (mute == 0) {
+		if (mute == SOUNDS_ON) {
 			audioController.setVolume(1.0f);
 		} else {
 			audioController.setVolume(0.0f);

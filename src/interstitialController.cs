@@ -127,13 +127,13 @@ public class interstitialController : MonoBehaviour {
     	// message in that same field. The email is checked before the name.
     	if(interstitialGuiController.emailInput == "" || interstitialGuiController.emailInput == localize.getText(0))
     	{
-    		interstitialGuiController.emailInput = localize.getText_0();                             //You MUST enter an Email Address
+    		interstitialGuiController.emailInput = localize.getEmailPrompt();                             //You MUST enter an Email Address
     		return;
     	}
     	
     	if(interstitialGuiController.nameInput == "")
     	{
-    		interstitialGuiController.nameInput = localize.getText_1();                      //You MUST enter a Nickname
+    		interstitialGuiController.nameInput = localize.getNamePrompt();                      //You MUST enter a Nickname
     		return;
     	}
     	

@@ -63,8 +63,8 @@ public class localize : MonoBehaviour
         }
         // Only IDs 0 and 1 are registered; getText with any other ID goes past the array and
         // throws.
-        localizedText[0] = getText_0;
-        localizedText[1] = getText_1;
+        localizedText[0] = getEmailPrompt;
+        localizedText[1] = getNamePrompt;
     }
 
     /// <summary>
@@ -75,7 +75,7 @@ public class localize : MonoBehaviour
         return localizedText[textID]();
     }
 
-    public static string getText_0()
+    public static string getEmailPrompt()
     {
         string text0 = "Email address";
         string text1 = "Adresse e-mail";
@@ -91,7 +91,7 @@ public class localize : MonoBehaviour
         return textLocs[currentLanguage];
     }
 
-    public static string getText_1()
+    public static string getNamePrompt()
     {
         string text0 = "Your Name";
         string text1 = "Votre nom";
