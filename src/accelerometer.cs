@@ -16,10 +16,9 @@ public class accelerometer : MonoBehaviour
 	public void manageAccelerometer(){
 
 		float factor = -1;
-		float max = maxTilt * 1;
 		// The normalized x lies in -1..1, so rotation lies in -45..45 with the sign flipped:
 		// tilting right gives a negative angle.
-		float rotation = Input.acceleration.normalized.x * max * factor;
+		float rotation = Input.acceleration.normalized.x * maxTilt * factor;
 		tiltAngle = Mathf.LerpAngle(tiltAngle, rotation, rotationDamp * Time.deltaTime);
 		// Reduces to 1 - (45 + tiltAngle) / 90: an angle of -45 gives 1, 0 gives 0.5 and 45 gives
 		// 0.

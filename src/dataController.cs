@@ -91,11 +91,10 @@ public class dataController : MonoBehaviour
 		
 		var resultIter = 0;
 		foreach (JSONNode item in results) {
-			var individualResult = item;
-			var scoreValue = individualResult[0].Value;
+			var scoreValue = item[0].Value;
 			
 			highScoreValues[resultIter] = UnityScript.Lang.UnityBuiltins.parseInt(scoreValue);
-			highScoreNames[resultIter] = individualResult[1].Value;
+			highScoreNames[resultIter] = item[1].Value;
 			
 			//the lowest leaderboard score is the last in the list
 			lowestLeaderboardScore = highScoreValues[resultIter];
@@ -115,18 +114,18 @@ public class dataController : MonoBehaviour
 	////////////////////
 	///SUBMIT HIGH SCORE
 	////////////////////
-	public static void submitHighScore(object pipeNum, object name, object email, object secret, object completionHandler){
+	public static void submitHighScore(int pipeNum, string name, string email, string secret, System.Action<bool, string> completionHandler){
 		//build out our URL string!
 		var urlBase = "https://scores.example/f3d?f=submitHighScore";
 		urlBase += "&keySecret=" + secret;
 		urlBase += "&pNum=" + pipeNum;
-		urlBase += "&name=" + WWW.EscapeURL((string)name) + "&";
-		urlBase += "email=" + WWW.EscapeURL((string)email);
+		urlBase += "&name=" + WWW.EscapeURL(name) + "&";
+		urlBase += "email=" + WWW.EscapeURL(email);
 		
 		urlBase += "&gd=" + coreController.gameDuration;
 		
 		//store the delegate
-		scoreSubmitCB = (System.Action<bool, string>)completionHandler;
+		scoreSubmitCB = completionHandler;
 		scoreSubmitConnection = new WWW(urlBase);
 		checkSubmissionData = true;
 	}

@@ -84,8 +84,8 @@ public class guiController : MonoBehaviour {
 	[HideInInspector]  public static Vector3 leftButtonPos;
 	[HideInInspector]  public static Vector3 rightButtonPos;
 	[HideInInspector]  public static bool handednessUpdating;
-	[HideInInspector]  public static float handednessUpdatateStartTime;
-	public static float handednessUpdatateDuration = 1;
+	[HideInInspector]  public static float handednessUpdateStartTime;
+	public static float handednessUpdateDuration = 1;
 
 	
 	
@@ -371,7 +371,7 @@ public class guiController : MonoBehaviour {
 	{
 		
 		Color col = fadeFlag.renderer.material.color;	
-		float alpha = col.a = opacity;
+		col.a = opacity;
 		fadeFlag.renderer.material.color = col;
 	
 	}
@@ -469,15 +469,14 @@ public class guiController : MonoBehaviour {
 			{
 				var tapGraphicOpacity = Mathf.Lerp(0, 1, t);
 				Color col = tapGraphic.renderer.material.color;
-				var tapGraphicAlpha = col.a = tapGraphicOpacity;
+				col.a = tapGraphicOpacity;
 				tapGraphic.renderer.material.color = col;
 			}
 			else
 			{
-				var hideOpacity = 0;
-				Color col8 = tapGraphic.renderer.material.color; 
-				var hideAlpha = col8.a = hideOpacity;
-				tapGraphic.renderer.material.color = col8;	
+				Color col = tapGraphic.renderer.material.color; 
+				col.a = 0;
+				tapGraphic.renderer.material.color = col;	
 			}
 		
 			guiFadeLastVal = t;
@@ -486,25 +485,24 @@ public class guiController : MonoBehaviour {
 		{
 			// The backing flag tops out at backingGuiOpacity (.35), never fully opaque, so the
 			// scene stays visible behind the menu.
-			var backingFlagMaxOpacity = backingGuiOpacity;
-				Color col1 = backingFlag.renderer.material.color;	
-				var backingGuiOpacityValue = col1.a = Mathf.Lerp(0, backingFlagMaxOpacity, t);
-				backingFlag.renderer.material.color = col1;
+				Color backingColor = backingFlag.renderer.material.color;	
+				backingColor.a = Mathf.Lerp(0, backingGuiOpacity, t);
+				backingFlag.renderer.material.color = backingColor;
 			
 					
-				Color col3 = buttonTriggerAvol.renderer.material.color;	
-				var muteButtonOpacityValue = col3.a = Mathf.Lerp(0, 1, t);
-				buttonTriggerAvol.renderer.material.color = col3;
+				Color unmuteColor = buttonTriggerAvol.renderer.material.color;	
+				unmuteColor.a = Mathf.Lerp(0, 1, t);
+				buttonTriggerAvol.renderer.material.color = unmuteColor;
 				
-				Color col4 = buttonTriggerBvol.renderer.material.color;	
-				var pausePlayButtonOpacityValue = col4.a = Mathf.Lerp(0, 1, t);
-				buttonTriggerBvol.renderer.material.color = col4;
+				Color muteColor = buttonTriggerBvol.renderer.material.color;	
+				muteColor.a = Mathf.Lerp(0, 1, t);
+				buttonTriggerBvol.renderer.material.color = muteColor;
 			
 			
 				
-				Color col6 = tapGraphic.renderer.material.color;					 
-				var tapGraphicOpacity2 = col6.a = 0;																	
-				tapGraphic.renderer.material.color = col6;
+				Color tapGraphicColor = tapGraphic.renderer.material.color;					 
+				tapGraphicColor.a = 0;																	
+				tapGraphic.renderer.material.color = tapGraphicColor;
 			
 			scoreboardController.setGuiFadeTime(t); 
 			
@@ -514,9 +512,9 @@ public class guiController : MonoBehaviour {
 			
 
 			
-			Color col7 = itemButton.renderer.material.color;	
-			var itemButtonOpacity = col7.a = Mathf.Lerp(0, 1, t);
-			itemButton.renderer.material.color = col7;
+			Color itemButtonColor = itemButton.renderer.material.color;	
+			itemButtonColor.a = Mathf.Lerp(0, 1, t);
+			itemButton.renderer.material.color = itemButtonColor;
 		
 			guiFadeLastVal = t;
 		}
@@ -530,7 +528,7 @@ public class guiController : MonoBehaviour {
 		// current handedness, so the value must change before this call.
 		if(handednessUpdating) return;
 		handednessUpdating = true;
-		handednessUpdatateStartTime = Time.timeSinceLevelLoad;
+		handednessUpdateStartTime = Time.timeSinceLevelLoad;
 	}
 	
 	public static void manageHandednessTransition()
@@ -538,7 +536,7 @@ public class guiController : MonoBehaviour {
 		// This takes one second with eased motion. The end positions match the layout chosen in
 		// setupButtons.
 		var t = Mathf.Clamp01(Mathf.SmoothStep(0, 1, 
-		(Time.timeSinceLevelLoad - handednessUpdatateStartTime)/ handednessUpdatateDuration )); 
+		(Time.timeSinceLevelLoad - handednessUpdateStartTime)/ handednessUpdateDuration )); 
 		
 		float leftButtonXtoUse;
 		float rightButtonXtoUse;

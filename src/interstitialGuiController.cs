@@ -240,8 +240,8 @@ public class interstitialGuiController : MonoBehaviour{
 		}
 		// The space under the square image is split into three equal rows: the button at the
 		// bottom, then email, then name, with a padding gap between rows.
-		float shortImageHeight = totalHeight - imageHeightShort - guiPadding * 3;
-		float buttonHeight = shortImageHeight / 3f;
+		float spaceBelowShortImage = totalHeight - imageHeightShort - guiPadding * 3;
+		float buttonHeight = spaceBelowShortImage / 3f;
 		buttonASizeShort = new Vector2(totalWidth,buttonHeight);
 		buttonAPosShort = new Vector3(0,-(totalHeight * 0.5f) + buttonASizeShort[1] * 0.5f,0);
 		inputApos = new Vector3(0,-(totalHeight * 0.5f) + buttonASizeShort[1] * 0.5f + (buttonASizeShort[1] + guiPadding) * 2,0);
@@ -332,15 +332,14 @@ public class interstitialGuiController : MonoBehaviour{
 	public static void setupGuiForType (){
 		float xPos = closeButtonXPosB;
 		float buttonGraphicScale = 0.06f;
-		float temp;
-		temp = default(float);
-		string buttonString = null;
-		string buttonString2 = string.Empty;
+		float textScale;
+		string topString = null;
+		string buttonString = string.Empty;
 		if (interstitialType == 0) {
 			Func<string>[] textArray = new Func<string>[]{localize.getAdButtonText_1, localize.getAdButtonText_2};
 			int arrayIndex = UnityEngine.Random.Range(0,textArray.Length);
-			buttonString2 = textArray[arrayIndex]();
-			buttonString = localize.getAdCopy();
+			buttonString = textArray[arrayIndex]();
+			topString = localize.getAdCopy();
 			// Range(0,100) returns 0 to 99, so values 51 to 99 (49 of 100) put the close button on
 			// the other side.
 			if (UnityEngine.Random.Range(0,100) > 50) {
@@ -356,20 +355,20 @@ public class interstitialGuiController : MonoBehaviour{
 			inputAreaB.SetActive(false);
 			// Text scale is 6% of the button height. For example, a button 2 units tall gives text
 			// scale 0.12.
-			temp = buttonASizeTall[1] * buttonGraphicScale;
-			buttonText.transform.localScale = new Vector3(temp,temp,temp);
+			textScale = buttonASizeTall[1] * buttonGraphicScale;
+			buttonText.transform.localScale = new Vector3(textScale,textScale,textScale);
 			buttonText.transform.localPosition = new Vector3(buttonAPosTall.x,buttonAPosTall.y,-0.001f);
-			topText.transform.localScale = new Vector3(temp,temp,temp);
+			topText.transform.localScale = new Vector3(textScale,textScale,textScale);
 			topText.transform.localPosition = new Vector3(0,closeButtonYTall,-0.001f);
 			float adBottomTextScale = 1.5f;
-			bottomText.transform.localScale = new Vector3(temp * adBottomTextScale,temp * adBottomTextScale,temp * adBottomTextScale);
+			bottomText.transform.localScale = new Vector3(textScale * adBottomTextScale,textScale * adBottomTextScale,textScale * adBottomTextScale);
 			bottomText.transform.localPosition = new Vector3(0,buttonAPosTall.y + buttonASizeTall[1] * 0.5f + guiPadding * 2,-0.001f);
 			inputAreaA.SetActive(false);
 			inputAreaB.SetActive(false);
 			topGraphic.renderer.material.mainTexture = tmpAdGraphic;
 			buttonClose.transform.localPosition = new Vector3(xPos,closeButtonYTall,-0.002f);
-			buttonText.text = buttonString2;
-			topText.text = buttonString;
+			buttonText.text = buttonString;
+			topText.text = topString;
 			bottomText.text = localize.getPremiumPrice();
 		} else {
 			topGraphic.transform.localScale = new Vector3(totalWidth,imageHeightShort,totalWidth);
@@ -380,22 +379,22 @@ public class interstitialGuiController : MonoBehaviour{
 			buttonA.transform.localPosition = buttonAPosShort;
 			inputAreaA.transform.localPosition = inputApos;
 			inputAreaB.transform.localPosition = inputBpos;
-			temp = buttonASizeShort[1] * buttonGraphicScale;
-			buttonText.transform.localScale = new Vector3(temp,temp,temp);
+			textScale = buttonASizeShort[1] * buttonGraphicScale;
+			buttonText.transform.localScale = new Vector3(textScale,textScale,textScale);
 			buttonText.transform.localPosition = new Vector3(buttonAPosShort.x,buttonAPosShort.y,-0.001f);
-			topText.transform.localScale = new Vector3(temp,temp,temp);
+			topText.transform.localScale = new Vector3(textScale,textScale,textScale);
 			topText.transform.localPosition = new Vector3(0,closeButtonYShort,-0.001f);
 			inputAreaA.SetActive(true);
 			inputAreaB.SetActive(true);
 			topGraphic.renderer.material.mainTexture = tmpAwardGraphic;
 			buttonClose.transform.localPosition = new Vector3(xPos,closeButtonYShort,-0.002f);
 			if (coreController.isWorldRecord) {
-				buttonString = localize.getWorldRecord() + ": " + coreController.numPassed;
+				topString = localize.getWorldRecord() + ": " + coreController.numPassed;
 			} else {
-				buttonString = localize.getLeaderboardTitle() + ": " + coreController.numPassed;
+				topString = localize.getLeaderboardTitle() + ": " + coreController.numPassed;
 			}
 			buttonText.text = localize.getLeaderboardButtonText();
-			topText.text = buttonString;
+			topText.text = topString;
 			bottomText.text = string.Empty;
 		}
 	}

@@ -81,7 +81,6 @@ public class layoutEngine : MonoBehaviour{
 	public static void randomizePlacement (pipeController controller,bool fadeIn){
 		float xLoc = lastPipeDepth + distanceBetweenPipes;
 		float randomGap;
-		randomGap = default(float);
 		if (coreController.numPassedBest >= 10) {
 			randomGap = UnityEngine.Random.Range(pipeGapVarianceNormal[0] * 100,pipeGapVarianceNormal[1] * 100) * 0.01f;
 		} else if (coreController.numPassed <= 10) {
