@@ -42,9 +42,8 @@ public class SmoothFollow : MonoBehaviour
 		transform.position -= currentRotation * Vector3.forward * distance;
 
 		// Set the height of the camera
-		float newPosition = currentHeight;
 		Vector3 temp = transform.position;
-		temp.y = newPosition;
+		temp.y = currentHeight;
 		transform.position = temp;
 		// Maps the sine from -1..1 onto 0..1. With camSpeed 0.15 one full sway takes 2π/0.15,
 		// about 42 seconds.
